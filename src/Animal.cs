@@ -1,0 +1,4 @@
+public class Animal
+{
+	public string animalSprite;
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class InterducePageController : MonoBehaviour {
+
+	void Start () {
+	
+	}
+	
+	void Update () {
+	}
+}

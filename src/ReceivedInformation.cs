@@ -1,0 +1,6 @@
+public class ReceivedInformation
+{
+	public string isSuccess;
+	public string avilibleDeviceCount;
+	public string errorInformation;
+}
