@@ -1,0 +1,9 @@
+public enum lookVector3
+{
+	forward,
+	back,
+	left,
+	right,
+	up,
+	down
+}
