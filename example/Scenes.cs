@@ -133,8 +133,8 @@ public static class Scenes
 		GameObject exit = Obj("exit", help.transform);
 		exit.tag = "exit";
 		Button(exit, cam, 980, 1820);
-		Obj("ShiBaoPanel", panels);
-		Obj("InterducePanel", panels);
+		Obj("ShiBaoPanel", panels).SetActive(false);
+		Obj("InterducePanel", panels).SetActive(false);
 		ui.AddComponent<GameUIManager>();
 	}
 

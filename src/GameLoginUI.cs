@@ -70,8 +70,13 @@ public class GameLoginUI : MonoBehaviour
         this.SuccessPanel = transform.FindChild("GameLoginPanel/SuccessPanel").gameObject;
         this.FailPanel = transform.FindChild("GameLoginPanel/FailPanel").gameObject;
         this.NetChenkPanel = transform.FindChild("GameLoginPanel/NetChenkPanel").gameObject;
+        this.helpPanel = transform.FindChild("GameLoginPanel/HelpPanel").gameObject;
+        this.ExperPanel = transform.FindChild("GameLoginPanel/ExperPanel").gameObject;
+        this.mainPanel = transform.FindChild("GameLoginPanel/HomePage").gameObject;
 
         this.ErrorLabel = this.FailPanel.transform.FindChild("Center/ErrorLabel").GetComponent<UILabel>();
+        this.DeviceNumberLabel = this.SuccessPanel.transform.FindChild("Center/DeviceNumberLabel").GetComponent<UILabel>();
+        this.experience_label = this.ExperPanel.transform.FindChild("Center/ExperienceLabel").GetComponent<UILabel>();
         this.backButton = transform.FindChild("GameLoginPanel/HomePage/topleft").gameObject;
 
         this.allPanel_list.Add(this.loadingPanel);
@@ -79,6 +84,8 @@ public class GameLoginUI : MonoBehaviour
         this.allPanel_list.Add(this.SuccessPanel);
         this.allPanel_list.Add(this.FailPanel);
         this.allPanel_list.Add(this.NetChenkPanel);
+        this.allPanel_list.Add(this.helpPanel);
+        this.allPanel_list.Add(this.ExperPanel);
     }
 
     private IEnumerator Start()
@@ -123,7 +130,7 @@ public class GameLoginUI : MonoBehaviour
 
     public IEnumerator CheckVersionUpdate()  
     {
-        WWW www = new WWW(@"http://203.0.113.10/app/com.fenlavo.bradenex.xml");
+        WWW www = new WWW(AndroidMessage._Me.ServerCheckVersionURL + "com.fenlavo.bradenex.xml");
         Debug.Log(AndroidMessage._Me.ServerCheckVersionURL + "com.fenlavo.bradenex.xml+++++++++++++++++++++++++++++++");
         yield return www;
 

@@ -99,7 +99,8 @@ namespace UnityEngine
 		static float Wrap(float a)
 		{
 			a %= 360f;
-			return a < 0 ? a + 360f : a;
+			if (a < 0) a += 360f;
+			return a >= 359.9995f ? 0f : a + 0f;
 		}
 
 		public static Quaternion LookRotation(Vector3 forward, Vector3 up)
