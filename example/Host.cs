@@ -134,7 +134,8 @@ public static class Host
 	/// <summary>Two fingers about the screen's centre, moving apart (steps above 0) or together, 20 pixels a frame.</summary>
 	static void Pinch(int steps)
 	{
-		Vector2 c = new Vector2(Screen.width / 2f, Screen.height / 2f), half = new Vector2(150, 0), d = new Vector2(10, 0) * Math.Sign(steps);
+		Vector2 c = new Vector2(Screen.width / 2f, Screen.height / 2f), d = new Vector2(10, 0) * Math.Sign(steps);
+		Vector2 half = new Vector2(300 + (steps < 0 ? 10 * -steps : 0), 0);
 		EngineHost.Frame(Finger(0, c - half, c - half, TouchPhase.Began), Finger(1, c + half, c + half, TouchPhase.Began));
 		for (int i = 0; i < Math.Abs(steps); i++)
 		{
