@@ -216,12 +216,11 @@ public class ToolsScript : MonoBehaviour
         while (index < maxS)
         {
             yield return new WaitForSeconds(index + m);
-            // The scale shrinks by Time.deltaTime * group each step, with no floor, so it can pass
-            // through zero into negative scale.
+            // The scale shrinks by Time.deltaTime * group each step.
             obj.transform.localScale = new Vector3((obj.transform.localScale.x - Time.deltaTime * group), (obj.transform.localScale.y - Time.deltaTime * group), (obj.transform.localScale.z - Time.deltaTime * group));
-            // The check only stops growth above maxScale; nothing here stops shrinking at a lower
-            // bound.
-            if (obj.transform.localScale.x >= maxScale)
+            // Once x falls to maxScale or below, all three axes are set to maxScale, so the
+            // shrinking stops there.
+            if (obj.transform.localScale.x <= maxScale)
             {
                 obj.transform.localScale = new Vector3(maxScale, maxScale, maxScale);
             }

@@ -77,8 +77,6 @@ namespace Vuforia
 		public static CameraDevice Instance { get; internal set; } = new CameraDevice();
 		CameraDirection direction = CameraDirection.CAMERA_DEFAULT;
 		bool initialized;
-		public bool IsStarted { get; private set; }
-		public FocusMode CurrentFocusMode { get; private set; }
 		public int FocusModeCalls { get; private set; }
 
 		public bool Init(CameraDirection cameraDirection)
@@ -102,7 +100,6 @@ namespace Vuforia
 		public bool Start()
 		{
 			if (!initialized) return false;
-			IsStarted = true;
 			Debug.Log("[vuforia] camera started: " + direction);
 			VuforiaBehaviour vb = VuforiaBehaviour.Instance;
 			if (vb == null) return true;
@@ -123,7 +120,7 @@ namespace Vuforia
 
 		public bool Stop()
 		{
-			IsStarted = false;
+			Debug.Log("[vuforia] camera stopped");
 			return true;
 		}
 
@@ -131,7 +128,6 @@ namespace Vuforia
 
 		public bool SetFocusMode(FocusMode mode)
 		{
-			CurrentFocusMode = mode;
 			FocusModeCalls++;
 			return true;
 		}

@@ -113,7 +113,6 @@ namespace UnityEngine
 		public void SetInteger(string name, int value) => ints[name] = value;
 		public int GetInteger(string name) => ints.TryGetValue(name, out int v) ? v : 0;
 		public void SetTrigger(string name) => Triggers.Add(name);
-		public IReadOnlyDictionary<string, int> Integers => ints;
 	}
 
 	/// <summary>While enabled it walks its transform straight to the destination at its speed.</summary>

@@ -9,7 +9,6 @@ namespace UnityEngine
 	{
 		public float x, y;
 		public Vector2(float x, float y) { this.x = x; this.y = y; }
-		public static Vector2 zero => new Vector2(0, 0);
 		public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y, 0);
 		public static implicit operator Vector2(Vector3 v) => new Vector2(v.x, v.y);
 		public static Vector2 operator +(Vector2 a, Vector2 b) => new Vector2(a.x + b.x, a.y + b.y);
@@ -30,7 +29,6 @@ namespace UnityEngine
 		public static Vector3 one => new Vector3(1, 1, 1);
 		public static Vector3 forward => new Vector3(0, 0, 1);
 		public static Vector3 up => new Vector3(0, 1, 0);
-		public static Vector3 right => new Vector3(1, 0, 0);
 
 		public float magnitude => N.Length();
 		public Vector3 normalized => magnitude > 1e-5f ? this / magnitude : zero;
@@ -173,14 +171,12 @@ namespace UnityEngine
 
 	public static class Mathf
 	{
-		public const float PI = MathF.PI;
 		public const float Deg2Rad = MathF.PI / 180f;
 		public const float Rad2Deg = 180f / MathF.PI;
 		public const float Infinity = float.PositiveInfinity;
 		public static float Abs(float f) => MathF.Abs(f);
 		public static float Sqrt(float f) => MathF.Sqrt(f);
 		public static float Min(float a, float b) => MathF.Min(a, b);
-		public static float Max(float a, float b) => MathF.Max(a, b);
 		public static float MoveTowards(float current, float target, float maxDelta) =>
 			MathF.Abs(target - current) <= maxDelta ? target : current + MathF.Sign(target - current) * maxDelta;
 	}

@@ -178,8 +178,6 @@ namespace UnityEngine
 		public Quaternion localRotation { get => localRot; set => localRot = value; }
 		public Vector3 localScale { get => localScl; set => localScl = value; }
 		public Transform root => parentTransform == null ? this : parentTransform.root;
-		public int childCount => children.Count;
-		public Transform GetChild(int i) => children[i];
 
 		public Vector3 lossyScale => parentTransform == null ? localScl : Vector3.Scale(parentTransform.lossyScale, localScl);
 
@@ -194,8 +192,6 @@ namespace UnityEngine
 			get => parentTransform == null ? localRot : parentTransform.rotation * localRot;
 			set => localRot = parentTransform == null ? value : Quaternion.Inverse(parentTransform.rotation) * value;
 		}
-
-		public Vector3 forward => rotation * Vector3.forward;
 
 		public Transform parent
 		{
@@ -239,7 +235,6 @@ namespace UnityEngine
 			}
 			return t;
 		}
-		public Transform Find(string path) => FindChild(path);
 
 		public void Rotate(Vector3 eulers) => localRot = localRot * Quaternion.Euler(eulers);
 		public void Rotate(float x, float y, float z) => Rotate(new Vector3(x, y, z));
