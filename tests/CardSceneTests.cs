@@ -79,6 +79,13 @@ public class CardSceneTests
 		phone.Do("send GameUIManager BackToHomePage");
 		phone.Do("wait 1.5");
 		Assert.Equal("GameLogin", EngineHost.ActiveScene);
+
+		using var next = InCardScene();
+		next.Do("send GameUIManager ReturnBackButtonClick");
+		Assert.True(EngineHost.QuitRequested);
+		File.Delete(Path.Combine(next.Data, "PlayerData.xml"));
+		next.Do("send GameUIManager ExitGame");
+		Assert.True(File.Exists(Path.Combine(next.Data, "PlayerData.xml")));
 	}
 
 	[Fact]

@@ -114,6 +114,9 @@ public class LoginScreenTests
 		phone.Do("send GameLoginUI ExitGame");
 		Assert.True(File.Exists(Path.Combine(phone.Data, "PlayerData.xml")));
 		Assert.True(EngineHost.QuitRequested);
+		using var next = new Phone();
+		next.Do("send GameLoginUI StopAPP");
+		Assert.True(EngineHost.QuitRequested);
 	}
 
 	[Theory]

@@ -19,6 +19,7 @@ public static class UpdateServer
 
 	public static void Start(int port)
 	{
+		Stop();
 		listener = new HttpListener();
 		listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
 		listener.Start();
