@@ -74,8 +74,6 @@ namespace UnityEngine
 	public struct RaycastHit
 	{
 		public Collider collider;
-		public Vector3 point;
-		public float distance;
 		public Transform transform => collider.transform;
 	}
 
@@ -98,7 +96,7 @@ namespace UnityEngine
 				if (t < 0) t = -b + MathF.Sqrt(disc);
 				if (t < 0 || t > best) continue;
 				best = t;
-				hitInfo = new RaycastHit { collider = c, distance = t, point = ray.GetPoint(t) };
+				hitInfo = new RaycastHit { collider = c };
 			}
 			return hitInfo.collider != null;
 		}

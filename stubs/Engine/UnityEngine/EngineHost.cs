@@ -151,7 +151,7 @@ namespace UnityEngine
 		{
 			for (int pass = 0; pass < 10; pass++)
 			{
-				var all = ActiveObjects().SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList();
+				var all = Behaviours();
 				var fresh = all.Where(b => !b.awoken).ToList();
 				foreach (var b in fresh)
 				{
@@ -169,22 +169,12 @@ namespace UnityEngine
 			}
 		}
 
-		static List<MonoBehaviour> LiveBehaviours() =>
-			ActiveObjects().SelectMany(g => g.components.OfType<MonoBehaviour>()).Where(b => b.enabled && b.started).ToList();
+		static List<MonoBehaviour> Behaviours() => ActiveObjects().SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList();
+		static List<MonoBehaviour> LiveBehaviours() => Behaviours().Where(b => b.enabled && b.started).ToList();
 
 		/// <summary>Every active object of the scene, parents before children.</summary>
-		public static IEnumerable<GameObject> ActiveObjects()
-		{
-			var result = new List<GameObject>();
-			foreach (GameObject root in roots.ToList()) Walk(root, result);
-			return result;
-		}
-		static void Walk(GameObject go, List<GameObject> result)
-		{
-			if (!go.active || go.destroyed) return;
-			result.Add(go);
-			foreach (Transform child in go.transform.children.ToList()) Walk(child.gameObject, result);
-		}
+		public static IEnumerable<GameObject> ActiveObjects() =>
+			roots.ToList().SelectMany(r => r.GetComponentsInChildren<Transform>()).Select(t => t.gameObject).ToList();
 
 		static object Call(MonoBehaviour b, string name)
 		{

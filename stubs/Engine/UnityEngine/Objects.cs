@@ -78,7 +78,6 @@ namespace UnityEngine
 			if (!prefab) EngineHost.roots.Add(this);
 		}
 
-		public GameObject gameObject => this;
 		public bool activeSelf => active;
 		public bool activeInHierarchy => active && Alive && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 
@@ -115,7 +114,6 @@ namespace UnityEngine
 		}
 
 		/// <summary>Calls the method on each behaviour of this object; an IEnumerator result runs as a coroutine.</summary>
-		public void SendMessage(string methodName) => SendMessage(methodName, null);
 		public void SendMessage(string methodName, object value)
 		{
 			bool received = false;
@@ -151,7 +149,6 @@ namespace UnityEngine
 		public T GetComponentInChildren<T>() => gameObject.GetComponentInChildren<T>();
 		public T[] GetComponentsInChildren<T>() => gameObject.GetComponentsInChildren<T>();
 		public T[] GetComponentsInChildren<T>(bool includeInactive) => gameObject.GetComponentsInChildren<T>(includeInactive);
-		public void SendMessage(string methodName, object value) => gameObject.SendMessage(methodName, value);
 	}
 
 	public class Behaviour : Component

@@ -201,7 +201,7 @@ namespace UnityEngine
 	}
 
 	/// <summary>The app's Android activity, reached through com.unity3d.player.UnityPlayer.currentActivity.</summary>
-	public class AndroidJavaObject : IDisposable
+	public class AndroidJavaObject
 	{
 		/// <summary>The app's version, as the host sets it.</summary>
 		public static string BundleVersion = "1.0.0";
@@ -222,8 +222,6 @@ namespace UnityEngine
 			Calls.Add(call);
 			EngineHost.Print("[android] " + call);
 		}
-
-		public void Dispose() { }
 	}
 
 	public class AndroidJavaClass : AndroidJavaObject
