@@ -28,12 +28,12 @@ public class XmlParserTests
 	[Fact]
 	public void ReadsElementsAttributesTextAndMarkup()
 	{
-		List<string> events = Parse("<?xml version=\"1.0\"?>\n<root a=\"1 &amp; 2\" b='x'>\n <!-- note --><item a=\"&#65;&#x42;\"/>"
-			+ "<t>a &lt;b&gt; &quot;c&quot; &apos;d&apos;<![CDATA[<e>]]></t></root>");
+		List<string> events = Parse("<?xml version=\"1.0\"?>\n<root a=\"1 &amp; 2\" b='x'>\n <!-- note --\u00AD> x --><item a=\"&#65;&#x42;\"/>"
+			+ "<t>a &lt;b&gt; &quot;c&quot; &apos;d&apos;<![CDATA[<e>]]\u00AD>f]]></t></root>");
 		Assert.Equal(new[]
 		{
 			"start", "?xml version=\"1.0\"", "space", "<root a=1 & 2 b=x", "space", "<item a=AB b=null", "</item",
-			"<t a=null b=null", "chars a <b> \"c\" 'd'<e>", "</t", "</root", "end",
+			"<t a=null b=null", "chars a <b> \"c\" 'd'<e>]]\u00AD>f", "</t", "</root", "end",
 		}, events);
 	}
 

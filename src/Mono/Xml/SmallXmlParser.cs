@@ -210,7 +210,7 @@ namespace Mono.Xml
 		string ReadUntil(string end)
 		{
 			StringBuilder s = new StringBuilder();
-			while (!s.ToString().EndsWith(end))
+			while (s.Length < end.Length || s.ToString(s.Length - end.Length, end.Length) != end)
 			{
 				int c = Read();
 				if (c < 0)
