@@ -66,7 +66,7 @@ public class GameManager : MonoBehaviour {
 	/// so partial names also match.
 	/// </summary>
 	public bool IsSecondCardFZcard(string lastTargetName, string CurrentTargetName) {
-		string[] strArr = new string[]{"fztongzi_ershixiong", "dashixiong_wushimei", "ershixong_sishidi", "sishidi_wushimei", "sishidi_sanshidi" };
+		string[] strArr = new string[]{"fztongzi_ershixiong", "dashixiong_wushimei", "ershixiong_sishidi", "sishidi_wushimei", "sishidi_sanshidi" };
 		foreach (string str in strArr) {
 
 			if (str.Contains (lastTargetName) && str.Contains (CurrentTargetName)) {
@@ -77,7 +77,7 @@ public class GameManager : MonoBehaviour {
 	}
 
 	public bool IsTwoCardFZcard(string FirstTargetName, string SecondTargetName) {
-		string[] strArr = new string[]{"fztongzi_ershixiong", "dashixiong_wushimei", "ershixong_sishidi", "sishidi_wushimei", "sishidi_sanshidi" };
+		string[] strArr = new string[]{"fztongzi_ershixiong", "dashixiong_wushimei", "ershixiong_sishidi", "sishidi_wushimei", "sishidi_sanshidi" };
 		foreach (string str in strArr) {
 			if (str.Contains (FirstTargetName) && str.Contains (SecondTargetName)) {
 				return true;

@@ -18,6 +18,7 @@ public class CallTests
 		Assert.False(gm.IsSecondCardFZcard("tongzi", "sanshidi"));
 		Assert.True(gm.IsTwoCardFZcard("sishidi", "wushimei"));
 		Assert.False(gm.IsTwoCardFZcard("dashixiong", "sishidi"));
+		Assert.True(gm.IsTwoCardFZcard("ershixiong", "sishidi") && gm.IsSecondCardFZcard("ershixiong", "sishidi"));
 
 		ItemMemory.GetMe().targetNameList.AddRange(new[] { "card_tongzi", "card_lirong" });
 		Run(gm.CheckScanlCardCount());
