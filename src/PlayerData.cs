@@ -144,7 +144,7 @@ public class PlayerData
 			
 		}   
 
-		xmlStr.Append("<ExperienceURL>"+_Me.gameVersionData.ExperienceURL.ToString()+"</ExperienceURL>\n");
+		xmlStr.Append("<ExperienceURL>"+System.Security.SecurityElement.Escape(_Me.gameVersionData.ExperienceURL.ToString())+"</ExperienceURL>\n");
 		
 		xmlStr.Append("</player_info>");
 		

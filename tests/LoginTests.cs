@@ -14,6 +14,8 @@ public class LoginTests
 			Assert.Contains("ImageTargetSource_list.Count=11", EngineHost.Log);
 			Assert.Contains("gameTaskNode_list.Count=5", EngineHost.Log);
 			Assert.Null(PlayerData.GetMe().DeviceID);
+			PlayerData.GetMe().gameVersionData.ExperienceURL = "http://127.0.0.1/x?a=1&b=<2>";
+			PlayerData.GetMe().SavePlayerData();
 		}
 		string file = Path.Combine(data, "PlayerData.xml");
 		Assert.Contains("<DeviceID>" + SystemInfo.deviceUniqueIdentifier + "</DeviceID>", File.ReadAllText(file));
@@ -23,6 +25,7 @@ public class LoginTests
 		{
 			Assert.Equal(SystemInfo.deviceUniqueIdentifier, PlayerData.GetMe().DeviceID);
 			Assert.True(PlayerData.GetMe().shibaoOpen);
+			Assert.Equal("http://127.0.0.1/x?a=1&b=<2>", PlayerData.GetMe().gameVersionData.ExperienceURL);
 		}
 	}
 }
