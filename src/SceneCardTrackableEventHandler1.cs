@@ -58,8 +58,7 @@ public class SceneCardTrackableEventHandler1 : DDTrackableEventHandler
                 // The background music is restarted once for every item of the card, not once for
                 // the whole card.
                 GameManager._Me.getAudioManager().PlayBackMusic(ImageTargetSourceManager.GetMe().GetImageTargetSource(gameObject.name).bgAudio, true);
-                // Despite the name, an item is hidden when isHide is false.
-                if (!item.isHide)
+                if (item.isHide)
                     _obj.SetActive(false);
                 ItemMemory.GetMe().memoryList.Add(_obj);
             }

@@ -26,6 +26,7 @@ public class CardSceneTests
 		phone.Do("wait 0.1");
 		Transform lirong = GameObject.Find("card_lirong").transform.FindChild("lirong");
 		Transform sanshidi = lirong.FindChild("sanshidi");
+		Assert.True(lirong.gameObject.activeSelf);
 		Assert.Equal(lirong.FindChild("movePos1").position, sanshidi.position);
 		Assert.Equal(1, sanshidi.GetComponent<Animator>().GetInteger("state"));
 		AudioManager audio = GameManager._Me.getAudioManager();
