@@ -58,6 +58,7 @@ public class dashixiongXingliController : XingliJinChangCharactorController
     public void ComeTosishidi()
     {
         isComeToSishidi = true;
+        isLeftchangjing = false;
         self.SetActive(true);
         // The animator child may be inactive, so it is turned on before use.
         GetComponentInChildren<Animator>().gameObject.SetActive(true);

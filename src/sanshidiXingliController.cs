@@ -56,6 +56,7 @@ public class sanshidiXingliController : XingliJinChangCharactorController
     public void ComeTosishidi()
     {
         isComeToSishidi = true;
+        isLeftchangjing = false;
         self.SetActive(true);
         xingliJinChangCharactorAni.SetTrigger("walk");
         agent.SetDestination(cometosishidiPos);

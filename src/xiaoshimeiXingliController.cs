@@ -64,6 +64,7 @@ public class xiaoshimeiXingliController : XingliJinChangCharactorController
     public void ComeTosishidi()
     {
         isComeToSishidi = true;
+        isLeftchangjing = false;
         self.SetActive(true);
         GameManager._Me.getAnimatorManager().SetAnimatorState(xingliJinChangCharactorAni, walk);
         agent.SetDestination(cometosishidiPos);

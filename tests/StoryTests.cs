@@ -119,6 +119,12 @@ public class StoryTests
 		Assert.True(Vector3.Distance(junior.transform.position, new Vector3(100, 0, 0)) < 0.3f);
 		phone.Do("wait 10");
 		Assert.Equal("bz-6", Audio.andio_backMusic.clip.name);
+		foreach (string senior in new[] { "xiaoshimei", "dashixiong", "sanshidi" })
+		{
+			Part("card_xingli/xingli/" + senior).gameObject.SetActive(true);
+			phone.Do("send " + senior + " ComeTosishidi");
+			Assert.True(Part("card_xingli/xingli/" + senior).gameObject.activeSelf);
+		}
 	}
 
 	[Fact]
