@@ -61,7 +61,7 @@ public class dashixiongXingliController : XingliJinChangCharactorController
         isLeftchangjing = false;
         self.SetActive(true);
         // The animator child may be inactive, so it is turned on before use.
-        GetComponentInChildren<Animator>().gameObject.SetActive(true);
+        GetComponentInChildren<Animator>(true).gameObject.SetActive(true);
         GameManager._Me.getAnimatorManager().SetAnimatorState(xingliJinChangCharactorAni, walk);
         agent.SetDestination(cometosishidiPos);
         agent.speed = 0.9f;
