@@ -22,9 +22,9 @@ public class HelpPageController : MonoBehaviour
 	}
 	
 	void Update () {
-        if (Input.touchCount > 0 || Input.GetKeyUp(KeyCode.Mouse0))
+        if (Input.touchCount > 0 || Input.GetKeyDown(KeyCode.Mouse0) || Input.GetKeyUp(KeyCode.Mouse0))
         {
-            if (Input.GetTouch(0).phase == TouchPhase.Began)
+            if (Input.touchCount > 0 ? Input.GetTouch(0).phase == TouchPhase.Began : Input.GetKeyDown(KeyCode.Mouse0))
             {
                 startPosition = Input.mousePosition.x;
                 Ray ray = UICamera.mainCamera.ScreenPointToRay(Input.mousePosition);
@@ -48,7 +48,7 @@ public class HelpPageController : MonoBehaviour
                 }
             }
 
-            if (Input.GetTouch(0).phase == TouchPhase.Ended)
+            if (Input.touchCount > 0 ? Input.GetTouch(0).phase == TouchPhase.Ended : Input.GetKeyUp(KeyCode.Mouse0))
             {
                 Debug.Log("STATRPOS" + startPosition);
                 Debug.Log("ENDPOSI" + endPosition);

@@ -189,6 +189,7 @@ namespace UnityEngine
 		public static bool GetMouseButtonDown(int button) => button == 0 && touchCount > 0 && touches[0].phase == TouchPhase.Began;
 		public static bool GetMouseButtonUp(int button) => button == 0 && touchCount > 0 && touches[0].phase == TouchPhase.Ended;
 		public static bool GetMouseButton(int button) => button == 0 && touchCount > 0 && touches[0].phase != TouchPhase.Ended;
+		public static bool GetKeyDown(KeyCode key) => key == KeyCode.Mouse0 && GetMouseButtonDown(0);
 		public static bool GetKeyUp(KeyCode key) => key == KeyCode.Mouse0 && GetMouseButtonUp(0);
 
 		public static float GetAxis(string axisName)
