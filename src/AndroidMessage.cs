@@ -55,6 +55,7 @@ public class AndroidMessage : MonoBehaviour
 
 		byte[] bytes = screenShot.EncodeToJPG();
 		screenShot.Compress(false);
+		Destroy(screenShot);
 		System.IO.File.WriteAllBytes (path + name, bytes);
 
 		while (!IsFileExistByPath (path + name)&&time<5.0f) {
