@@ -37,8 +37,8 @@ public class GameManager : MonoBehaviour {
 
 
 	public void SetAnimatorEvent(string animatorName) {
-		// Throws when no handler is subscribed to AnimatorEvent.
-		AnimatorEvent (animatorName);
+		if (AnimatorEvent != null)
+			AnimatorEvent (animatorName);
 	}
 
 	public void LoadScene(string sceneName) {
