@@ -26,6 +26,7 @@ namespace Mono.Xml{
 			// An Animal is only stored under the SceneID opened most recently.
 			if(name=="Animal"){
 				animal=new Animal();
+				animalSprite=null;
 			}
 			tempName=name;
 		}
@@ -35,8 +36,6 @@ namespace Mono.Xml{
 				GameAnimal_list.Add(gameAnimal);
 			}
 			if(name=="Animal"){
-				// animalSprite is never reset, so an Animal without an AnimalSprite repeats the
-				// previous name.
 				animal.animalSprite=animalSprite;
 				gameAnimal.animal_list.Add(animal);
 			}
