@@ -53,7 +53,7 @@ public class GameUIManager : MonoBehaviour
         {
             Debug.Log("#####################$$$$$$$$$$$$$$$$$$$$$$$$$$$$$$$$$");
             InterducePanel.SetActive(true);
-            PlayerData.GetMe().isNeedInerduceButton = true;
+            PlayerData.GetMe().isNeedInerduceButton = false;
         }
             if (PlayerData.GetMe().shibaoOpen == true)
             {
@@ -155,7 +155,7 @@ public class GameUIManager : MonoBehaviour
                     DateTime t1 = Convert.ToDateTime(PlayerData.GetMe().tempTime);
                     DateTime t2 = DateTime.Now;
                     TimeSpan CNM = t2 - t1;
-                    if (CNM.Minutes >= 2)
+                    if (CNM.Days > 0 || CNM.Hours > 0 || CNM.Minutes >= 2)
                     {
                         ShowShiBaoPanel(true);
                         PlayerData.GetMe().timeStep = true;
