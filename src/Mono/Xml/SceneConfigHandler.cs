@@ -31,6 +31,7 @@ namespace Mono.Xml{
 		{
 			if(name=="ImageTargetSource"){
 				imageTargetSource=new ImageTargetSource();
+				targetItem_list=new List<TargetItem>();
 			}
 			if(name=="TargetItem_list"){
 				targetItem_list=new List<TargetItem>();
