@@ -48,7 +48,7 @@ public class GameAttribute
 
 	public GameObject LoadLocalPrefab(string name,Vector3 pos,Vector3 roat,Vector3 scale,string resourcepath,Transform parect=null)
 	{		
-		GameObject go = (UnityEngine.Object.Instantiate(UnityEngine.Resources.Load(resourcepath+name)) as GameObject);
+		GameObject go = Object.Instantiate(Resources.Load(resourcepath+name)) as GameObject;
 		PrefabPool pool = new PrefabPool(go.transform);
 
 		go.transform.parent=parect;
@@ -61,7 +61,7 @@ public class GameAttribute
 
 	public GameObject LoadMainConfigPrefab(string name,Vector3 pos,Vector3 roat,Vector3 scale,string resourcepath,Transform parect=null)
 	{		
-		GameObject go = (UnityEngine.Object.Instantiate(UnityEngine.Resources.Load(resourcepath+name)) as GameObject);
+		GameObject go = Object.Instantiate(Resources.Load(resourcepath+name)) as GameObject;
 		
 		go.transform.parent=parect;
 		go.name=name;
@@ -75,7 +75,7 @@ public class GameAttribute
 	
 	public GameObject LoadPrefab(string name,Vector3 pos,Vector3 roat,Vector3 scale,string resourcepath,Transform parect=null)
 	{		
-		GameObject go = (UnityEngine.Object.Instantiate(UnityEngine.Resources.Load(resourcepath+name)) as GameObject);
+		GameObject go = Object.Instantiate(Resources.Load(resourcepath+name)) as GameObject;
 		PrefabPool pool = new PrefabPool(go.transform);
 		
 		go.transform.parent=parect;
@@ -88,7 +88,7 @@ public class GameAttribute
 	
 	public GameObject LoadImageTargetChildPrefab(string name, Vector3 pos,Vector3 roat,Vector3 scale,Transform parent=null)
 	{
-		GameObject go = (UnityEngine.Object.Instantiate(UnityEngine.Resources.Load(name)) as GameObject);
+		GameObject go = Object.Instantiate(Resources.Load(name)) as GameObject;
 		PrefabPool pool = new PrefabPool(go.transform);
 		
 		
@@ -114,7 +114,7 @@ public class GameAttribute
 	{
 		Debug.Log("item.prefabName="+item.prefabName);
 		
-		GameObject go = (UnityEngine.Object.Instantiate(UnityEngine.Resources.Load(item.prefabName)) as GameObject);
+		GameObject go = Object.Instantiate(Resources.Load(item.prefabName)) as GameObject;
 		
 		
 		go.transform.parent=parent;
