@@ -29,7 +29,7 @@ public class GameInteractionManager : MonoBehaviour {
 
 		// The part after the first underscore is the image name used to look up the node list,
 		// e.g. "x_tongzi" gives "tongzi"; anything after a second underscore is dropped.
-		string ImageName = ItemMemory.GetMe().imageTargetName.Split('_')[1].ToString();
+		string ImageName = ItemMemory.GetMe().imageTargetName.Split('_')[1];
 
 		// A new or different card restarts its sequence at step 0; the same card advances one step
 		// per tap.

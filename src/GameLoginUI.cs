@@ -214,8 +214,6 @@ public class GameLoginUI : MonoBehaviour
         {
             if (www.isDone)
             {
-                string return_data = www.data;
-
                 SmallXmlParser parser = new SmallXmlParser();
                 System.IO.TextReader input = new System.IO.StringReader(www.text);
                 ReceivedImformationHandler hander = new ReceivedImformationHandler();

@@ -83,27 +83,24 @@ namespace Mono.Xml{
 			if(tempName=="position"){
 				// Expects "x,y,z", so "0,1.5,-2" gives (0,1.5,-2). Fewer than three parts throws;
 				// a part that will not parse becomes 0.
-				string temp=s;
 				float x,y,z;
-				float.TryParse(temp.Split(',')[0].ToString(),out x);
-				float.TryParse(temp.Split(',')[1].ToString(),out y);
-				float.TryParse(temp.Split(',')[2].ToString(),out z);
+				float.TryParse(s.Split(',')[0],out x);
+				float.TryParse(s.Split(',')[1],out y);
+				float.TryParse(s.Split(',')[2],out z);
 				position=new Vector3(x,y,z);
 			}
 			if(tempName=="roatation"){
-				string temp=s;
 				float x,y,z;
-				float.TryParse(temp.Split(',')[0].ToString(),out x);
-				float.TryParse(temp.Split(',')[1].ToString(),out y);
-				float.TryParse(temp.Split(',')[2].ToString(),out z);
+				float.TryParse(s.Split(',')[0],out x);
+				float.TryParse(s.Split(',')[1],out y);
+				float.TryParse(s.Split(',')[2],out z);
 				roatation=new Vector3(x,y,z);
 			}
 			if(tempName=="scale"){
-				string temp=s;
 				float x,y,z;
-				float.TryParse(temp.Split(',')[0].ToString(),out x);
-				float.TryParse(temp.Split(',')[1].ToString(),out y);
-				float.TryParse(temp.Split(',')[2].ToString(),out z);
+				float.TryParse(s.Split(',')[0],out x);
+				float.TryParse(s.Split(',')[1],out y);
+				float.TryParse(s.Split(',')[2],out z);
 				scale=new Vector3(x,y,z);
 			}
 			// Only exact "false" or "true" changes isHide; any other text keeps the previous
