@@ -68,8 +68,8 @@ public class GameUIManager : MonoBehaviour
         {
             DateTime t1 = Convert.ToDateTime(PlayerData.GetMe().LastTime);
             DateTime t2 = DateTime.Now;
-            TimeSpan CNM = t2 - t1;
-            if (CNM.Days > 0 || CNM.Hours > 0 || CNM.Minutes > 2)
+            TimeSpan elapsed = t2 - t1;
+            if (elapsed.Days > 0 || elapsed.Hours > 0 || elapsed.Minutes > 2)
             {
                 PlayerData.GetMe().timeStep = false;
             }
@@ -142,8 +142,8 @@ public class GameUIManager : MonoBehaviour
                 {
                     DateTime t1 = Convert.ToDateTime(PlayerData.GetMe().LastTime);
                     DateTime t2 = DateTime.Now;
-                    TimeSpan CNM = t2 - t1;
-                    if (CNM.Days > 0 || CNM.Hours > 0 || CNM.Minutes >= 1)
+                    TimeSpan elapsed = t2 - t1;
+                    if (elapsed.Days > 0 || elapsed.Hours > 0 || elapsed.Minutes >= 1)
                     {
                         PlayerData.GetMe().tempTime = DateTime.Now.ToLocalTime().ToString();
                         ShowShiBaoPanel(false);
@@ -154,8 +154,8 @@ public class GameUIManager : MonoBehaviour
                 {
                     DateTime t1 = Convert.ToDateTime(PlayerData.GetMe().tempTime);
                     DateTime t2 = DateTime.Now;
-                    TimeSpan CNM = t2 - t1;
-                    if (CNM.Days > 0 || CNM.Hours > 0 || CNM.Minutes >= 2)
+                    TimeSpan elapsed = t2 - t1;
+                    if (elapsed.Days > 0 || elapsed.Hours > 0 || elapsed.Minutes >= 2)
                     {
                         ShowShiBaoPanel(true);
                         PlayerData.GetMe().timeStep = true;
