@@ -24,7 +24,7 @@ public class GameAttribute
 
 	public GameObject LoadUIPrefab(string name,Vector3 pos,Transform parent)
 	{
-		GameObject go = GameObject.Instantiate(Resources.Load("UI/"+name)as GameObject);
+		GameObject go = GameObject.Instantiate(Resources.Load(ResourcePath.UI+name)as GameObject);
 		go.transform.parent= parent;
 		go.transform.name = name;
 		go.transform.localScale = new Vector3(1,1,1);
