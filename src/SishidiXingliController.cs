@@ -126,7 +126,7 @@ public class SishidiXingliController : MonoBehaviour
         else
         {
 
-            #region 3 buda
+            #region 散步
 
             // One frame after arrival the new target is set again, then the flag is cleared so
             // this runs once per arrival.
@@ -299,7 +299,7 @@ public class SishidiXingliController : MonoBehaviour
 
 
     private XingliJinChangCharactorController xingliJinChangCharactorController = null;
-    #region 三八大墨地
+    #region 散步目的地
 
     private Vector3 sanbuRandomPos;
 
